@@ -311,7 +311,7 @@ namespace IXDENIA.DAL
 
         public void Remove(string key)
         {
-            this.BaseRemove(key);
+            this.BaseRemove(Enum.Parse(typeof(ConnectionType), key));
         }
     }
 

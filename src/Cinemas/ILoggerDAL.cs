@@ -1,5 +1,3 @@
-using IXDENIA.Utility.Logging;
-
 namespace IXDENIA.DAL.Cinemas
 {
     /// <summary>
