@@ -10,7 +10,11 @@ if ! command -v pg_ctlcluster >/dev/null; then
 fi
 version=$(ls /usr/lib/postgresql | sort -n | tail -1)
 pg_lsclusters -h | grep -q "^$version main" || pg_createcluster "$version" main
-pg_lsclusters -h | grep -q "^$version main .* online" || pg_ctlcluster "$version" main start
+if ! pg_lsclusters -h | grep -q "^$version main .* online"; then
+    # A cluster that is down holds no socket: a lock file left from an earlier run would stop the start.
+    rm -f /var/run/postgresql/.s.PGSQL.5432 /var/run/postgresql/.s.PGSQL.5432.lock
+    pg_ctlcluster "$version" main start
+fi
 as_postgres() { runuser -u postgres -- psql -q -v ON_ERROR_STOP=1 "$@"; }
 as_postgres -c "DROP DATABASE IF EXISTS datacenter WITH (FORCE)"
 as_postgres -c "DROP ROLE IF EXISTS backend"
