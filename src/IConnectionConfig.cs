@@ -8,7 +8,7 @@ namespace IXDENIA.DAL
     /// </summary>
     public interface IConnectionConfig
     {
-        List<CinemaInfo> Cinemae { get; set; }
+        List<CinemaInfo> Cinemas { get; set; }
 
         /// <summary>
         /// Looks up a cinema by its id.
