@@ -58,11 +58,11 @@ namespace IXDENIA.DAL
 
             string typeName = "";
             // Takes the first exported type named DataAccess, whatever its namespace.
-            foreach (Type className in dll.GetExportedTypes())
+            foreach (Type exportedType in dll.GetExportedTypes())
             {
-                if (className.Name == "DataAccess")
+                if (exportedType.Name == "DataAccess")
                 {
-                    typeName = className.FullName;
+                    typeName = exportedType.FullName;
                     break;
                 }
             }
