@@ -414,24 +414,19 @@ namespace IXDENIA.DAL
         /// <summary>
         /// 密码
         /// </summary>
-        private string password = String.Empty;
         public string Password
         {
             get
             {
                 // Decrypts EnPassword with the shared key on every read. The attribute is
                 // required, so a loaded element always has ciphertext to decrypt.
-                password = Utility.Tools.CryptographyHelper.TripleDESDecryptor(Utility.Tools.Tools.PrivateKey, this.EnPassword);
-
-                return password;
+                return Utility.Tools.CryptographyHelper.TripleDESDecryptor(Utility.Tools.Tools.PrivateKey, this.EnPassword);
             }
             set
             {
-                this.password = value;
-
                 // The setter stores only ciphertext in the configuration attribute, so saving the
                 // file never writes the clear text.
-                this.EnPassword = Utility.Tools.CryptographyHelper.TripleDESEncryptor(Utility.Tools.Tools.PrivateKey, this.password);
+                this.EnPassword = Utility.Tools.CryptographyHelper.TripleDESEncryptor(Utility.Tools.Tools.PrivateKey, value);
             }
         }
 

@@ -34,9 +34,7 @@ namespace IXDENIA.DAL
         public static object GetSection(string sectionName)
         {
             // A new Configuration is opened on every call, so nothing is cached between reads.
-            Configuration configuration = GetConfiguration();
-
-            return configuration.GetSection(sectionName);
+            return GetConfiguration().GetSection(sectionName);
         }
 
         /// <summary>
